@@ -18,9 +18,10 @@ public class SoundtrackController : MonoBehaviour
 
     public void Update()
     {
-        // While the clip plays this moves to the next clip each frame until the last, which then
-        // loops; timer is never increased here.
-        if (timer <= WaitTime && sound.isPlaying)
+        // Once a clip has played for WaitTime of game time this moves to the next clip, until the
+        // last, which then loops.
+        timer += Time.deltaTime;
+        if (timer >= WaitTime && sound.isPlaying)
         {
             index++;
 

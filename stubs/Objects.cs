@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -90,6 +91,8 @@ namespace UnityEngine
             }
             return m_Components.Find(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
         }
+
+        public T[] GetComponents<T>() => m_Components.OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
