@@ -210,7 +210,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward => rotation * Vector3.forward;
-        public int childCount => m_Children.Count;
 
         /// <summary>
         /// Setting the parent keeps the world position.

@@ -132,6 +132,21 @@ public class JobTests
     }
 
     [Fact]
+    public void GameOverAfterThePictureHidesItAndPutsItemAndWallBack()
+    {
+        Program.Open("Game");
+        Run("1 Vertical=1");
+        Image picture = Find("Picture1").GetComponent<Image>();
+        Run("7");
+        Assert.Equal(1, picture.color.a);
+        Run("32");
+        Assert.Null(Find("GameOverPanel"));
+        Assert.Equal(0, picture.color.a);
+        Assert.Equal(new Vector3(0, 0, 11), Find("RememberItem(Clone)").transform.position);
+        Assert.Equal(1, Find("Wall1").transform.position.y);
+    }
+
+    [Fact]
     public void NpcsTouchingTheLightArePulledAndDestroyed()
     {
         Program.Open("Game");
