@@ -109,13 +109,16 @@ public static class Program
             {
                 s.Append($" plays {audio.clip.name}");
             }
-            var floats = new Dictionary<string, float>(go.GetComponent<Animator>()?.floats ?? new Dictionary<string, float>());
+            void Floats(Dictionary<string, float> floats) => floats.ToList().ForEach(f => s.Append($" {f.Key} {f.Value:F2}"));
+            if (go.GetComponent<Animator>() is Animator animator)
+            {
+                Floats(animator.floats);
+            }
             if (go.GetComponent<MeshRenderer>() is MeshRenderer r)
             {
                 s.Append($" material alpha {r.material.color.a:F2}");
-                r.material.floats.ToList().ForEach(f => floats[f.Key] = f.Value);
+                Floats(r.material.floats);
             }
-            floats.ToList().ForEach(f => s.Append($" {f.Key} {f.Value:F2}"));
             Gizmos.lines.Clear();
             go.GetComponents<MonoBehaviour>().ToList().ForEach(m => m.Send("OnDrawGizmos"));
             Gizmos.lines.ForEach(l => s.Append($" gizmo {l}"));
