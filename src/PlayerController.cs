@@ -50,9 +50,8 @@ public class PlayerController : MonoBehaviour
                     // alpha; the shader must support transparency to show it.
                     hit.collider.GetComponent<MeshRenderer>().material.color = GetAlpha(hit.collider.GetComponent<MeshRenderer>().material.color, 0.5f);
                     
-                    // Objects are told apart by name, so two blocking objects with one name are
-                    // treated as the same and the first is not restored.
-                    if(Se != hit.collider.name)
+                    // A different blocking object gives the last one its full alpha back.
+                    if(tem != hit.collider.gameObject)
                     {
                         if(tem != null)
                             tem.GetComponent<MeshRenderer>().material.color = GetAlpha(tem.GetComponent<MeshRenderer>().material.color, 1.0f);

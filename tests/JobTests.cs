@@ -62,6 +62,17 @@ public class JobTests
         Assert.Equal(0.5f, pillar.color.a);
         Run("0.5 Vertical=1");
         Assert.Equal(1, pillar.color.a);
+
+        // A second pillar of the same name beside the first: stepping right, the view passes from one to the other.
+        Program.Open("Game");
+        pillar = Find("Pillar").GetComponent<MeshRenderer>().material;
+        var second = new GameObject("Pillar") { layer = 8 };
+        second.transform.position = new Vector3(1, 3, 3);
+        second.AddComponent<Collider>();
+        Material other = second.AddComponent<MeshRenderer>().material;
+        Run("0.2 Horizontal=1");
+        Assert.Equal(1, pillar.color.a);
+        Assert.Equal(0.5f, other.color.a);
     }
 
     [Fact]
