@@ -69,8 +69,8 @@ public class MainController : MonoBehaviour
         isCredit = !isCredit;
         mainPanel.SetActive(!isCredit);
         creditPanel.SetActive(isCredit);
-        // Toggling back quickly starts a new coroutine while an earlier reveal may still run and
-        // set sprites.
+        // An earlier reveal that is still running stops before the new one starts.
+        StopAllCoroutines();
         StartCoroutine(SetSprite(isCredit));
     }
 

@@ -281,6 +281,8 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopAllCoroutines() => Engine.s_Coroutines.RemoveAll(c => c.m_Owner == this);
+
         /// <summary>
         /// Calls the named method after the delay in game time.
         /// </summary>
