@@ -52,10 +52,10 @@ public static class Scenes
         GameObject mainPanel = Make("MainPanel", Vector3.zero, canvas, true);
         GameObject creditPanel = Make("CreditPanel", Vector3.zero, canvas, true);
         creditPanel.SetActive(false);
-        var team = new List<GG>();
+        var team = new List<TeamMember>();
         for (int i = 1; i <= 3; i++)
         {
-            team.Add(new GG { timer = 1, image = UI("Member" + i, creditPanel, new Color(1, 1, 1, 0)), sprite = new Sprite { name = "member" + i } });
+            team.Add(new TeamMember { timer = 1, image = UI("Member" + i, creditPanel, new Color(1, 1, 1, 0)), sprite = new Sprite { name = "member" + i } });
         }
         Add<MainController>(Make("Menu", Vector3.zero),
             "gameButton", Add<Button>(Make("Play", Vector3.zero, mainPanel, true)),

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 [System.Serializable]
-public class GG
+public class TeamMember
 {
     public float timer;
     public Image image;
@@ -16,9 +16,9 @@ public class GG
 /// <summary>
 /// Returns white with zero alpha, the start state for fade-ins.
 /// </summary>
-public static class GetApha
+public static class GetAlpha
 {
-    public static Color GA()
+    public static Color Zero()
     {
         Color aux = Color.white;
         aux.a = 0.0f;
@@ -39,7 +39,7 @@ public class MainController : MonoBehaviour
     [Header("Panels")]
     [SerializeField] private GameObject mainPanel;
     [SerializeField] private GameObject creditPanel;
-    [SerializeField] private List<GG> team;
+    [SerializeField] private List<TeamMember> team;
 
     [SerializeField] private bool isCredit;
     // Start is called before the first frame update
@@ -81,7 +81,7 @@ public class MainController : MonoBehaviour
             for (var i = 0; i < team.Count; i++)
             {
                 team[i].image.sprite = team[i].sprite;
-                team[i].image.color = GetApha.GA();
+                team[i].image.color = GetAlpha.Zero();
                 // Each member fades in over its own timer, and the loop waits the same time, so
                 // they appear one after another.
                 team[i].image.DOFade(1, team[i].timer);
@@ -93,7 +93,7 @@ public class MainController : MonoBehaviour
             for (var i = 0; i < team.Count; i++)
             {
                 // Leaving credits hides every image again so the next visit replays the reveal.
-                team[i].image.color = GetApha.GA();
+                team[i].image.color = GetAlpha.Zero();
             }
         }
     }

@@ -178,7 +178,7 @@ public class RadianceController : MonoBehaviour
         {
             // The panel is made transparent white so the next fade-in starts from zero alpha and
             // not from the black set before.
-            m_GameOverPanel.GetComponent<Image>().color = GetApha.GA();
+            m_GameOverPanel.GetComponent<Image>().color = GetAlpha.Zero();
             m_GameOverPanel.SetActive(false);
             m_ActiveGame = true;
             StartMusic();

@@ -40,6 +40,6 @@ public class UIRemember : MonoBehaviour
     public void FadeCurrent(int index)
     {
         // The picture is hidden at once with no fade, so the next showing starts from zero alpha.
-        transform.GetChild(index).GetComponent<Image>().color = new Color(1, 1, 1, 0);
+        transform.GetChild(index).GetComponent<Image>().color = GetAlpha.Zero();
     }
 }
