@@ -20,9 +20,9 @@ public class PlayerController : MonoBehaviour
     [SerializeField] private Transform GG;
 
     private RaycastHit hit;
-    private bool col = false;
-    private GameObject tem = null;
-    private string Se;
+    private bool m_ViewBlocked = false;
+    private GameObject m_FadedObject = null;
+    private string m_FadedObjectName;
 
     /// <summary>
     /// Start
@@ -30,7 +30,7 @@ public class PlayerController : MonoBehaviour
     public void Start()
     {
         // The camera rig offset is fixed at start so the rig follows the player at that spacing.
-        m_Offset = Camera.main.transform.parent.transform.position - transform.position;
+        m_Offset = Camera.main.transform.parent.position - transform.position;
     }
     /// <summary>
     /// Update
@@ -45,37 +45,37 @@ public class PlayerController : MonoBehaviour
             {
                 if (hit.collider.GetComponent<MeshRenderer>() != null)
                 {
-                    col = true;
+                    m_ViewBlocked = true;
                     // Setting material color makes a per-object material instance and halves
                     // alpha; the shader must support transparency to show it.
                     hit.collider.GetComponent<MeshRenderer>().material.color = GetAlpha(hit.collider.GetComponent<MeshRenderer>().material.color, 0.5f);
                     
                     // A different blocking object gives the last one its full alpha back.
-                    if(tem != hit.collider.gameObject)
+                    if(m_FadedObject != hit.collider.gameObject)
                     {
-                        if(tem != null)
-                            tem.GetComponent<MeshRenderer>().material.color = GetAlpha(tem.GetComponent<MeshRenderer>().material.color, 1.0f);
-                        tem = hit.collider.gameObject;
-                        Se = hit.collider.name;
+                        if(m_FadedObject != null)
+                            m_FadedObject.GetComponent<MeshRenderer>().material.color = GetAlpha(m_FadedObject.GetComponent<MeshRenderer>().material.color, 1.0f);
+                        m_FadedObject = hit.collider.gameObject;
+                        m_FadedObjectName = hit.collider.name;
                     }
                     else
                     {
-                        tem = hit.collider.gameObject;
+                        m_FadedObject = hit.collider.gameObject;
                     }
                 }
             }
             else
             {
-                col = false;
+                m_ViewBlocked = false;
             }
         }
         // When the ray hits the player, the last faded object gets full alpha back.
-        if (!col)
+        if (!m_ViewBlocked)
         {
-            if (tem != null)
+            if (m_FadedObject != null)
             {
-                tem.GetComponent<MeshRenderer>().material.color = GetAlpha(tem.GetComponent<MeshRenderer>().material.color, 1.0f);
-                tem = null;
+                m_FadedObject.GetComponent<MeshRenderer>().material.color = GetAlpha(m_FadedObject.GetComponent<MeshRenderer>().material.color, 1.0f);
+                m_FadedObject = null;
             }
         }
     }
@@ -83,7 +83,7 @@ public class PlayerController : MonoBehaviour
     public void OnDrawGizmos()
     {
         Gizmos.color = Color.red;
-        Gizmos.DrawLine(GG.position, m_rigidbody.gameObject.transform.position);
+        Gizmos.DrawLine(GG.position, m_rigidbody.transform.position);
     }
 
     /// <summary>
@@ -107,7 +107,7 @@ public class PlayerController : MonoBehaviour
         m_MoveZ = Input.GetAxisRaw("Vertical");
         m_MoveX = Input.GetAxisRaw("Horizontal");
 
-        Vector3 m_NewVelocity = new Vector3(
+        Vector3 newVelocity = new Vector3(
             m_MoveX * m_MoveSpeed * Time.deltaTime,
             0f,
             m_MoveZ * m_MoveSpeed * Time.deltaTime
@@ -115,23 +115,23 @@ public class PlayerController : MonoBehaviour
 
         // Velocity is overwritten each physics step, so outside forces such as the pull last only
         // one step; FinishGame disables this script to stop the player.
-        m_rigidbody.velocity = m_NewVelocity;
+        m_rigidbody.velocity = newVelocity;
 
         m_Animator.SetFloat("Horizontal", m_MoveX);
         m_Animator.SetFloat("Vertical", m_MoveZ);
 
          // The camera rig follows here in FixedUpdate, after movement.
-         Camera.main.transform.parent.transform.position = transform.position + m_Offset;
+         Camera.main.transform.parent.position = transform.position + m_Offset;
     }
     /// <summary>
     /// Change the alpha component of the original color to the new assigned one
     /// </summary>
-    /// <param name="isColor"></param>
+    /// <param name="color"></param>
     /// <param name="value"></param>
     /// <returns></returns>
-    private Color GetAlpha(Color isColor,float value)
+    private Color GetAlpha(Color color,float value)
     {
-        Color newColor = isColor;
+        Color newColor = color;
         newColor.a = value;
         return newColor;
     }
