@@ -13,7 +13,7 @@ public class RadianceController : MonoBehaviour
 
     [Header("Attraction")]
     public bool m_IsAttractingPlayer;
-    private Vector3 m_AtracctionForce;
+    private Vector3 m_AttractionForce;
     public Transform m_PointToAtract;
     private float m_ForceConstant;
     public float m_ForceConstantMultiplier = 3.0f;
@@ -67,23 +67,23 @@ public class RadianceController : MonoBehaviour
         Vector2 forward = new Vector2(transform.forward.x, transform.forward.z); 
         // A second point 100 units ahead along forward gives the line the force moves on,
         // projected onto the ground plane.
-        Vector2 newB = new Vector2(m_PointToAtract.position.x, m_PointToAtract.position.z) + (forward) * 100;
-        Vector2 newA = new Vector2(m_PointToAtract.position.x, m_PointToAtract.position.z);
-        Vector2 BMinusA = new Vector2(m_Player.position.x, m_Player.position.z) - newA;
-        Vector2 BMinusA2 = newB - newA;
+        Vector2 lineEnd = new Vector2(m_PointToAtract.position.x, m_PointToAtract.position.z) + forward * 100;
+        Vector2 lineStart = new Vector2(m_PointToAtract.position.x, m_PointToAtract.position.z);
+        Vector2 startToPlayer = new Vector2(m_Player.position.x, m_Player.position.z) - lineStart;
+        Vector2 startToEnd = lineEnd - lineStart;
 
         // This replaces the 3D distance with the player's signed projection on the forward line,
         // so a player behind the pull point gives a negative value and counts as inside both
         // limits.
-        distance = Vector2.Dot(BMinusA2, BMinusA) / BMinusA2.magnitude;
+        distance = Vector2.Dot(startToEnd, startToPlayer) / startToEnd.magnitude;
 
         if (distance < m_MaxLimitDistanceToAttract)
         {
             // Force grows linearly toward the point: with max 10, multiplier 3 and distance 4, the
             // force is 18.
             m_ForceConstant = (m_MaxLimitDistanceToAttract - distance) * m_ForceConstantMultiplier;
-            m_AtracctionForce = Vector3.Normalize(m_PointToAtract.position - m_Player.position) * m_ForceConstant;
-            m_Player.GetComponent<Rigidbody>().AddForce(m_AtracctionForce);
+            m_AttractionForce = Vector3.Normalize(m_PointToAtract.position - m_Player.position) * m_ForceConstant;
+            m_Player.GetComponent<Rigidbody>().AddForce(m_AttractionForce);
 
             // Inside the minimum distance the run is over; m_ActiveGame stops this check from
             // repeating until the reset fade ends.
@@ -113,8 +113,8 @@ public class RadianceController : MonoBehaviour
                 // NPCs use a fixed multiplier of 5 and true 3D distance, not the projection used
                 // for the player.
                 forceConstantNPCs = (m_MaxLimitDistanceToAttract - distance) * 5;
-                Vector3 atracctionForce = Vector3.Normalize(m_PointToAtract.position - m_NPCs[i].position) * forceConstantNPCs;
-                m_NPCs[i].GetComponent<Rigidbody>().AddForce(atracctionForce);
+                Vector3 attractionForce = Vector3.Normalize(m_PointToAtract.position - m_NPCs[i].position) * forceConstantNPCs;
+                m_NPCs[i].GetComponent<Rigidbody>().AddForce(attractionForce);
 
                 if (distance < m_MinLimitDistanceToAttract)
                 {
