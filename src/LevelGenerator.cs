@@ -66,7 +66,7 @@ public class LevelGenerator : MonoBehaviour
         // set is spawned.
         for(int i = 0; i < m_NpcList.Count; i++)
         {
-            Destroy(m_NpcList[i].gameObject);
+            Destroy(m_NpcList[i]);
         }
 
         m_NpcList.Clear();
@@ -80,20 +80,20 @@ public class LevelGenerator : MonoBehaviour
 
         for(int i = 0; i < m_CurrentLevel.m_NPCsPositions.Count; i++)
         {
-            GameObject NPC = Instantiate(m_CurrentLevel.m_NPCPrefab,
+            GameObject npc = Instantiate(m_CurrentLevel.m_NPCPrefab,
                 m_CurrentLevel.m_NPCsPositions[i],
                 Quaternion.identity);
-            m_NpcList.Add(NPC);
+            m_NpcList.Add(npc);
         }
 
         if (m_RememberItem != null)
         {
-            Destroy(m_RememberItem.gameObject);
+            Destroy(m_RememberItem);
         }
 
         if (m_FinishPoint != null)
         {
-            Destroy(m_FinishPoint.gameObject);
+            Destroy(m_FinishPoint);
         }
 
         m_RememberItem = Instantiate(m_CurrentLevel.m_RememberItemPrefab,
@@ -145,7 +145,7 @@ public class LevelGenerator : MonoBehaviour
     public void ActiveCurrentRemember()
     {
         m_Radiance.m_Player.GetComponent<PlayerController>().enabled = false;
-        m_Radiance.GetComponent<RadianceController>().enabled = false;
+        m_Radiance.enabled = false;
         m_UIRemember.gameObject.SetActive(true);
         m_UIRemember.LoadRememberImage(m_CurrentLevelIndex);
     }
@@ -153,7 +153,7 @@ public class LevelGenerator : MonoBehaviour
     public void DeactiveCurrentRemember()
     {
         m_Radiance.m_Player.GetComponent<PlayerController>().enabled = true;
-        m_Radiance.GetComponent<RadianceController>().enabled = true;
+        m_Radiance.enabled = true;
         m_UIRemember.gameObject.SetActive(false);
     }
 

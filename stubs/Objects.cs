@@ -76,7 +76,6 @@ namespace UnityEngine
             Engine.s_Roots.Add(this);
         }
 
-        public GameObject gameObject => this;
         public bool activeInHierarchy => m_ActiveSelf && (transform.m_Parent == null || transform.m_Parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => m_ActiveSelf = value;
