@@ -53,17 +53,17 @@ public class MainController : MonoBehaviour
         });
         creditButton.onClick.AddListener(() => 
         {
-            ChangePanelToCredit();
+            ToggleCreditPanel();
         });
         BackCreditButton.onClick.AddListener(() => 
         {
-            ChangePanelToCredit();
+            ToggleCreditPanel();
         });
     }
     /// <summary>
     /// Change Panel
     /// </summary>
-    private void ChangePanelToCredit()
+    private void ToggleCreditPanel()
     {
         // One flag drives both panels, so exactly one of main and credit is shown.
         isCredit = !isCredit;
@@ -74,9 +74,9 @@ public class MainController : MonoBehaviour
         StartCoroutine(SetSprite(isCredit));
     }
 
-    IEnumerator SetSprite(bool v)
+    IEnumerator SetSprite(bool show)
     {
-        if (v)
+        if (show)
         {
             for (var i = 0; i < team.Count; i++)
             {
