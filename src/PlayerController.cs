@@ -22,7 +22,6 @@ public class PlayerController : MonoBehaviour
     private RaycastHit hit;
     private bool m_ViewBlocked = false;
     private GameObject m_FadedObject = null;
-    private string m_FadedObjectName;
 
     /// <summary>
     /// Start
@@ -56,7 +55,6 @@ public class PlayerController : MonoBehaviour
                         if(m_FadedObject != null)
                             m_FadedObject.GetComponent<MeshRenderer>().material.color = GetAlpha(m_FadedObject.GetComponent<MeshRenderer>().material.color, 1.0f);
                         m_FadedObject = hit.collider.gameObject;
-                        m_FadedObjectName = hit.collider.name;
                     }
                     else
                     {
